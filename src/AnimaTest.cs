@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class AnimaTest : MonoBehaviour
+{
+    public UILabel uiLabel;
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}
