@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiriNor;
 
 /// <summary>
 /// Static feature switches; the instance itself holds no state, and every query is answered from

@@ -23,7 +23,7 @@ public class MSingleton<T> : MonoBehaviour where T : MSingleton<T>
         }
     }
 
-    public virtual void Awake()
+    protected virtual void Awake()
     {
         if (object.ReferenceEquals(_Instance, null))
         {
