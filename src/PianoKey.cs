@@ -28,6 +28,8 @@ public class PianoKey : MonoBehaviour {
 			isFail = true;
 		}
 		mMeshRenderer = GetComponent<MeshRenderer>();
+		lightLine = transform.Find("LightLine");
+		if (lightLine != null) lightLineMeshRenderer = lightLine.GetComponent<MeshRenderer>();
 		// The hit and original materials come from PlatformManager, so it must exist before this
 		// Awake runs.
 		beMat = MSingleton<PlatformManager>.Instance.pianoKeyBeHitMat;
