@@ -24,7 +24,7 @@ public static class Scenes
 	static readonly string[] veryHard = { "FN---NFN--NF", "NF---FNNF-NN" };
 
 	static List<GameObject> roots;
-	static Material keyMat, failMat;
+	static Material keyMat, failMat, lightLineMat;
 
 	// Project settings and assets, once per process, before a scene loads.
 	public static void Setup ()
@@ -135,6 +135,7 @@ public static class Scenes
 		roots = new List<GameObject>();
 		keyMat = Mat("PianoKey", 1, 1, 1);
 		failMat = Mat("PianoKeyFail", 0.1f, 0.1f, 0.1f);
+		lightLineMat = Mat("LightLine", 1, 1, 1);
 
 		PlatformPrefab(PlatformRoot + "zStart/", "start", "NNNNNNNNN--N", 0);
 		PlatformPrefab(PlatformRoot + "zSuccess/", "success", "SSSSSSSSSSSS", 0);
@@ -164,7 +165,9 @@ public static class Scenes
 		prop.tag = "AccProp";
 		Add<BoxCollider>(prop).isTrigger = true;
 		Add<MeshRenderer>(prop);
-		Add<UVAnimtion>(prop).SpeedY = 1;
+		UVAnimtion uv = Add<UVAnimtion>(prop);
+		uv.SpeedY = 1;
+		uv.Direction = 1;
 		Material noteMat = Mat("Note", 1, 1, 1);
 		foreach (string s in new[] { "", "1", "2", "3" }) {
 			GameObject stave = Host.CreatePrefab("PoolManager/Note/cylinder_stave" + s, "cylinder_stave" + s);
@@ -252,6 +255,9 @@ public static class Scenes
 			box.size = new Vector3(4.2f, 3, 4);
 			box.center = new Vector3(0, 1.5f, 0);
 			Add<MeshRenderer>(key).sharedMaterial = kind == 'F' ? failMat : keyMat;
+			MeshRenderer lightLine = Add<MeshRenderer>(Obj("LightLine", key));
+			lightLine.sharedMaterial = lightLineMat;
+			lightLine.enabled = false;
 			Add<PianoKey>(key).keySoundType = (PianoType)(i % 7 + 1);
 			if (kind == 'F') {
 				Add<HighPianoKeyFail>(key);
