@@ -90,7 +90,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	public void AddOnFinished (EventDelegate del) { onFinished.Add(del); }
-	public void SetOnFinished (EventDelegate.Callback call) { EventDelegate.Set(onFinished, call); }
 }
 
 // Alpha of the UIWidget on the object, or else of its renderer's material colour.

@@ -79,11 +79,11 @@ namespace UnityEngine {
 
 		public static void SetMouse (Vector3 position, bool held) {
 			Input.mousePosition = position;
-			if (held != Input.held[0]) (held ? Input.down : Input.up)[0] = true;
+			if (held && !Input.held[0]) Input.down[0] = true;
 			Input.held[0] = held;
 		}
 		public static void SetTouches (params Touch[] touches) { Input.touchList = touches.ToList(); }
-		public static void PressKey (KeyCode key) { Input.keysDown.Add(key); Input.keysUp.Add(key); }
+		public static void PressKey (KeyCode key) { Input.keysUp.Add(key); }
 		public static void SetAxis (string name, float value) { Input.axes[name] = value; }
 		public static void ClickGUI (string label) { guiPending.Add(label); }
 		public static void SetScreen (int width, int height) { Screen.width = width; Screen.height = height; }

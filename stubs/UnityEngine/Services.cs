@@ -35,34 +35,26 @@ namespace UnityEngine {
 	public struct Touch {
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode { None = 0, Escape = 27, A = 97, D = 100, R = 114 }
 
 	public static class Input {
-		internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
+		internal static bool[] held = new bool[3], down = new bool[3];
 		internal static List<Touch> touchList = new List<Touch>();
-		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		internal static Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButton (int button) { return held[button]; }
-		public static bool GetMouseButtonDown (int button) { return down[button]; }
-		public static bool GetMouseButtonUp (int button) { return up[button]; }
-		public static Touch[] touches { get { return touchList.ToArray(); } }
 		public static int touchCount { get { return touchList.Count; } }
 		public static Touch GetTouch (int index) { return touchList[index]; }
-		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp (KeyCode key) { return keysUp.Contains(key); }
 		public static float GetAxis (string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
 
 		// the "this frame" flags end with the frame; a touch that began goes on as stationary, an ended one goes
 		internal static void EndFrame () {
 			Array.Clear(down, 0, 3);
-			Array.Clear(up, 0, 3);
-			keysDown.Clear();
 			keysUp.Clear();
 			touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
 				.Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToList();
