@@ -237,6 +237,17 @@ public class UiTests : GameTest
 		Game.Run(1, null, false, 0.05f);
 		Game.Near(new Vector3(0, 14.27f, 45.88f), npc.transform.localPosition);
 
+		// the mouse look turns with the mouse; its pitch stops at the limit
+		Transform look = new GameObject("Look").AddComponent<MouseLook>().transform;
+		Host.SetAxis("Mouse X", 1);
+		Host.SetAxis("Mouse Y", 10);
+		Host.Step(0.05f);
+		Host.SetAxis("Mouse X", 0);
+		Host.SetAxis("Mouse Y", 0);
+		Assert.Equal(15, look.localEulerAngles.y, 0.01);
+		Assert.Equal(300, look.localEulerAngles.x, 0.01);
+		Object.Destroy(look.gameObject);
+
 		// a sprite drawn over everything
 		Assert.Equal(9999999, Object.FindObjectOfType<QueueBg>().GetComponent<SpriteRenderer>().material.renderQueue);
 	}
