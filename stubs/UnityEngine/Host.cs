@@ -88,19 +88,6 @@ namespace UnityEngine {
 		public static void ClickGUI (string label) { guiPending.Add(label); }
 		public static void SetScreen (int width, int height) { Screen.width = width; Screen.height = height; }
 
-		public static void Reset () {
-			foreach (GameObject go in GameObject.Live().Where(g => g.transform.parent == null)) DestroyNow(go);
-			destroyQueue.Clear();
-			invokes.Clear();
-			routines.Clear();
-			guiPending.Clear();
-			pendingLevel = -1;
-			Time.time = Time.deltaTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = 0;
-			Time.frameCount = 0;
-			Time.timeScale = 1;
-			Input.Reset();
-		}
-
 		internal static bool ConsumeGuiClick (string label) { return guiClicks.Remove(label); }
 
 		// --- lifecycle ---

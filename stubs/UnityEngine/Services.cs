@@ -59,14 +59,6 @@ namespace UnityEngine {
 			touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
 				.Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToList();
 		}
-
-		internal static void Reset () {
-			EndFrame();
-			Array.Clear(held, 0, 3);
-			touchList.Clear();
-			axes.Clear();
-			mousePosition = Vector3.zero;
-		}
 	}
 
 	public static class Debug {
