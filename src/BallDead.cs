@@ -20,16 +20,16 @@ public class BallDead :MSingleton<BallDead>
 	protected void Awake()
 	{
 		base.Awake();
-		for (int i = 0; i < deadEffects.Length; i++)
-		{
-			NGUITools.SetActive(deadEffects[i],false);
-		}
-		
-		// Slots 2 and 3 (Skull and Mud) are replaced after the hide loop has run.
+		// Slots 2 and 3 (Skull and Mud) are replaced before the hide loop runs.
 		if (ABTest.IsNewDeadEffect())
 		{
 			deadEffects[2] = newEffect[0];
 			deadEffects[3] = newEffect[1];
+		}
+
+		for (int i = 0; i < deadEffects.Length; i++)
+		{
+			NGUITools.SetActive(deadEffects[i],false);
 		}
 	}
 

@@ -194,14 +194,16 @@ public class PlayTests : GameTest
 	public void Job08_DeathOnFailKey_GameOverEffectsAnalyticsTipMaskDeadUI ()
 	{
 		StartLevel(10);
-		Game.Select(5);
+		Game.Select(3);
 		PlayerPrefs.SetInt("PlayerPrefs_BestScore", 0);
+		GameObject mud = BallDead.Instance.deadEffects[3];   // ball 3 dies in mud, in its new look
+		Assert.False(mud.activeSelf);
 		Assert.True(Game.Play('F', () => !GameController.IsGameActive, 10));
 		Assert.True(Game.Body.isKinematic);
 		Assert.False(Ball.Instance.ballEntity.activeSelf);
-		GameObject bomb = BallDead.Instance.deadEffects[1];   // ball 5 dies with a bomb
-		Assert.True(bomb.activeSelf);
-		Assert.Equal(Game.Ball.position.y + 0.8f, bomb.transform.position.y, 1e-3);
+		Assert.True(mud.activeSelf);
+		Assert.False(BallDead.Instance.newEffect[0].activeSelf);   // the new skull stays hidden
+		Assert.Equal(Game.Ball.position.y + 0.8f, mud.transform.position.y, 1e-3);
 		Assert.Contains("Sound: one shot Dead", Log);
 		Assert.Contains("flurryLogEventMap(\"Level_Fail\", \"Event_Level\", \"10\")", Log);
 		GameObject mask = TipMask.Instance.mask;
