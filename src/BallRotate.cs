@@ -70,9 +70,9 @@ public class BallRotate :MSingleton<BallRotate>
 			return;
 		}
 		
-		// Steps from the fixed start each frame, not from rotateSpeed. The step is min(1500 ×
-		// deltaTime, 15): at 60 fps that is 25, so the speed lands on 20 at once.
-		rotateSpeed = Mathf.MoveTowards(startRotateSpeed,endRotateSpeed,crossSpeed*Time.deltaTime);
+		// Steps from the current speed toward the target by 1500 × deltaTime: at 60 fps that is 25,
+		// so the speed lands on the target in one frame.
+		rotateSpeed = Mathf.MoveTowards(rotateSpeed,endRotateSpeed,crossSpeed*Time.deltaTime);
 		
 		transform.RotateAround(Vector3.left,rotateSpeed*Time.deltaTime);
 	}

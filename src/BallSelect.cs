@@ -38,6 +38,7 @@ public class BallSelect : MSingleton<BallSelect>
 				// The trail is parented back into its own skin before that skin is hidden, so it
 				// goes inactive with it.
 				trailTrans.SetParent(namePrefabDic[currPrefabName]);
+				trailTrans = null;
 			}
 			NGUITools.SetActive(namePrefabDic[currPrefabName].gameObject,false);
 		}
@@ -66,7 +67,7 @@ public class BallSelect : MSingleton<BallSelect>
 
 		currBallEntity.Init();
 
-		TrailRenderer tr = prefabTrans.GetComponentInChildren<TrailRenderer>();
+		TrailRenderer tr = prefabTrans.GetComponentInChildren<TrailRenderer>(true);
 		if (tr != null)
 		{
 			// The trail moves under this object while its skin is in use, keeping its local

@@ -366,6 +366,7 @@ public class Platform : MonoBehaviour {
 		tex.Apply();
 		
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 		
 		// File time keeps names unique per capture.
 		string imagePath = Application.persistentDataPath + "/" + DateTime.Now.ToFileTime().ToString() + ".png";

@@ -65,8 +65,7 @@ public class PlatformControl : MonoBehaviour {
 	
 	void OnPress(bool isPressed)
 	{
-		// The mouse x is scaled by Screen.width/480 here but not in OnDrag, so mouse deltas differ
-		// between the two.
+		// The mouse x is scaled by Screen.width/480, here and in OnDrag.
 		Vector3 endPos = Vector3.right*Input.mousePosition.x*(Screen.width/480f);
 		if (Input.touchCount > 0) {
 			endPos = Input.GetTouch(0).position;
@@ -83,8 +82,8 @@ public class PlatformControl : MonoBehaviour {
 		else if(touchID == UICamera.currentTouchID){
 			// On release, a far enough move turns the sum (not the average) of the last 4 drag
 			// samples, times 6, into inertial spin.
+			onPressed = false;
 			if (deltaPosX > minSwipeDistX) {
-				onPressed = false;
 
 				float averageSpeed_x = 0;
 				for (int i = 0; i < speedList.Count; i++) {
@@ -100,7 +99,7 @@ public class PlatformControl : MonoBehaviour {
 	void OnDrag(Vector2 delta)
 	{
 		if(touchID == UICamera.currentTouchID){
-			Vector3 endPos = Vector3.right*Input.mousePosition.x;
+			Vector3 endPos = Vector3.right*Input.mousePosition.x*(Screen.width/480f);
 			if (Input.touchCount > 0) {
 				endPos = Input.GetTouch(0).position;
 			}

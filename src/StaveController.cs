@@ -247,9 +247,13 @@ public class StaveController : MSingleton<StaveController> {
 
 	void StartChangeColor(Renderer render)
 	{
+		// beMat is shared, so a note still lit from the last move gets its material and scale back
+		// before the new highlight starts.
+		if (changeColorMats.Remove(changeColorRenderer)) {
+			changeColorRenderer.material = mat;
+			changeColorRenderer.transform.localScale = Vector3.one;
+		}
 		changeColorMats.Add(render);
-		// beMat is shared, so starting a new highlight restarts the colour on any note still using
-		// it.
 		beMat.SetColor(shaderColorName, Color.white);
 		render.material = beMat;
 

@@ -44,15 +44,15 @@ public class StaveEntity : MonoBehaviour {
 	/// <param name="num">Number.</param>
 	int FindNearest(float[] array, int start, int end, float num) 
 	{
-		// Returns m if it is closer than both neighbours. Otherwise it searches both halves, so it
-		// works even when the array is not sorted.
+		// Returns m if it is closer than the nearest of each half. Otherwise it picks the nearer of
+		// the two halves, so it works even when the array is not sorted.
 		int m = (start + end)/2;
 		if(start >= end) {
 			return start;
 		}
 		float midValue = array[m];
-		float beValue = array[m-1 < start ? start : m-1];
-		float bfValue = array[m+1 > end ? end : m+1];
+		float beValue = array[m-1 < start ? start : FindNearest(array, start, m-1, num)];
+		float bfValue = array[m+1 > end ? end : FindNearest(array, m+1, end, num)];
 		float mDistance = Mathf.Abs(num - midValue);
 		float beDistance = Mathf.Abs(num - beValue);
 		float bfDistance = Mathf.Abs(num - bfValue);

@@ -70,6 +70,12 @@ public class PlayTests : GameTest
 		float settled = Angle(tower);
 		Game.Run(0.2f);
 		Assert.Equal(settled, Angle(tower), 0.05);
+		Press(touch, 200, 1, 20);
+		touch.SendMessage("OnPress", false);       // lifted where the finger stopped: no fling
+		Press(touch, 300, 0, 0);
+		Game.Run(0.2f);
+		Assert.Equal(settled - 15, Angle(tower), 0.05);   // the next press holds the tower still
+		Lift(touch);
 
 		GameObject pause = Game.Find("PauseBtn");
 		pause.SendMessage("OnPress", true);
@@ -332,7 +338,11 @@ public class PlayTests : GameTest
 		Assert.Empty(Object.FindObjectsOfType<StaveEntity>());
 		Transform stave = PoolController.Instance.SpawnItem("PoolManager/Note/cylinder_stave", "Pool_Note");
 		stave.rotation = Quaternion.Euler(0, 20, 0);
-		Assert.Equal(7, stave.GetComponent<StaveEntity>().FindForward());   // 20 + 7 * 360 / 14 = 200
+		StaveEntity entity = stave.GetComponent<StaveEntity>();
+		Assert.Equal(7, entity.FindForward());   // 20 + 7 * 360 / 14 = 200
+		entity.notes[2].rotation = Quaternion.Euler(0, 199, 0);
+		entity.notes[7].rotation = Quaternion.Euler(0, 100, 0);
+		Assert.Equal(2, entity.FindForward());   // out of order, the nearest still wins
 		PoolManager.Pools["Pool_Note"].Despawn(stave);
 	}
 

@@ -86,6 +86,9 @@ public class UiTests : GameTest
 		Assert.False(six.gameObject.activeSelf);
 		Assert.True(points.rabbitLightPoint.activeSelf);
 		Assert.Equal(Quaternion.identity, spin.localRotation);
+		Assert.Same(nine, trail.parent);                    // a skin with no trail leaves it there
+		Game.Select(9);
+		Assert.Same(Game.Find("BallSelect").transform, trail.parent);   // found again, though hidden
 	}
 
 	[Fact]

@@ -154,6 +154,7 @@ namespace UnityEngine {
 		public T GetComponent<T> () { return go.GetComponent<T>(); }
 		public T[] GetComponents<T> () { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T> () { return go.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T> (bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T> () { return go.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
 
