@@ -50,9 +50,11 @@ public class StaveEntity : MonoBehaviour {
 		if(start >= end) {
 			return start;
 		}
+		int foreResult = FindNearest(array, start, m-1, num); //get targetidx recursively
+		int nextResult = FindNearest(array, m+1, end, num); //get targetidx recursively
 		float midValue = array[m];
-		float beValue = array[m-1 < start ? start : FindNearest(array, start, m-1, num)];
-		float bfValue = array[m+1 > end ? end : FindNearest(array, m+1, end, num)];
+		float beValue = array[foreResult];
+		float bfValue = array[nextResult];
 		float mDistance = Mathf.Abs(num - midValue);
 		float beDistance = Mathf.Abs(num - beValue);
 		float bfDistance = Mathf.Abs(num - bfValue);
@@ -61,9 +63,6 @@ public class StaveEntity : MonoBehaviour {
 			return m;
 		}
 
-		int foreResult = FindNearest(array, start, m-1, num); //get targetidx recursively
-		int nextResult = FindNearest(array, m+1, end, num); //get targetidx recursively
-		
 		if(Mathf.Abs(num-array[foreResult]) < Mathf.Abs(num-array[nextResult]) ) {
 			return foreResult;
 		}else{
