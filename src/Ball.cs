@@ -167,24 +167,24 @@ public class Ball : MSingleton<Ball>
     {
         // Runs before any state check, so it also happens after success or while the game is
         // inactive.
-        MSingleton<PlatformManager>.Instance.CheckBeforeTrigger(other.transform.position);
+        PlatformManager.Instance.CheckBeforeTrigger(other.transform.position);
         //success     
         //多个球同时掉落 当成功的时候
 
         if (isSuccess)
         {
-            MSingleton<PlatformManager>.Instance.HitPlatform(true);
+            PlatformManager.Instance.HitPlatform(true);
             
             Messenger.Broadcast("Messenger_BallHitCollider");
             PlayDropPS(other.transform);
-            MSingleton<BallScale>.Instance.PlayScaleAnima();
-            MSingleton<PlatformManager>.Instance.PlatformPlayAnimation();
+            BallScale.Instance.PlayScaleAnima();
+            PlatformManager.Instance.PlatformPlayAnimation();
             PlayRipple(other.transform);
             ballPhysics.SetVelocity();
             StartRotate(false);
             isRotateStart = true;
 
-            MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Drop_Leaf);
+            SoundController.Instance.PlayEffect(SoundsType.Drop_Leaf);
             
             return;
         }
@@ -226,9 +226,9 @@ public class Ball : MSingleton<Ball>
             // the combo reset at the end of the method.
             if (continuousCount >= superContinousCount)
             {
-                MSingleton<PlatformManager>.Instance.HitPlatform(true);
+                PlatformManager.Instance.HitPlatform(true);
 
-                MSingleton<ParticleSystemController>.Instance.ShowShockEffect(continuousCount);
+                ParticleSystemController.Instance.ShowShockEffect(continuousCount);
                 
                 
                 Messenger.Broadcast<int, bool>("Messenger_PassPlatform_Shock", continuousCount, true);
@@ -237,12 +237,12 @@ public class Ball : MSingleton<Ball>
                 ResetContinuousCount();
                 PlayDropPS(other.transform);
                 
-                MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Break_Crush);
+                SoundController.Instance.PlayEffect(SoundsType.Break_Crush);
                 if (faceUp != null)
                 {
                     faceMat.SetTexture("_MainTex", faceUp);
                 }
-                MSingleton<BallScale>.Instance.PlayScaleAnima();
+                BallScale.Instance.PlayScaleAnima();
                 Messenger.Broadcast("Messenger_BallHitPlatform");
                 Platform.Vibrate(50);
                 isSuperBreakInSameFrame = true;
@@ -251,17 +251,17 @@ public class Ball : MSingleton<Ball>
 
             if (isPassFootball)
             {
-                MSingleton<FollowBallNpc>.Instance.MoveToOriginal();
+                FollowBallNpc.Instance.MoveToOriginal();
             }
             ballPhysics.SetVelocity();
             PlayDropPS(other.transform);
 
-            MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Drop_Leaf);
+            SoundController.Instance.PlayEffect(SoundsType.Drop_Leaf);
             
 
-            MSingleton<BallScale>.Instance.PlayScaleAnima();
+            BallScale.Instance.PlayScaleAnima();
             Messenger.Broadcast("Messenger_BallHitPlatform");
-            MSingleton<PlatformManager>.Instance.PlatformPlayAnimation();
+            PlatformManager.Instance.PlatformPlayAnimation();
 
             PlayRipple(other.transform);
 
@@ -270,7 +270,7 @@ public class Ball : MSingleton<Ball>
             // anywhere in this class.
             Invoke("SetCheckPassPlatform", 0.35f);
 
-            MSingleton<PlatformManager>.Instance.HitPlatform(true);
+            PlatformManager.Instance.HitPlatform(true);
         }
         else if (other.gameObject.CompareTag("Fail"))
         {
@@ -283,9 +283,9 @@ public class Ball : MSingleton<Ball>
             
             if (continuousCount >= superContinousCount)
             {
-                MSingleton<PlatformManager>.Instance.HitPlatform(true);
+                PlatformManager.Instance.HitPlatform(true);
 
-                MSingleton<ParticleSystemController>.Instance.ShowShockEffect(continuousCount);
+                ParticleSystemController.Instance.ShowShockEffect(continuousCount);
                 
                 Messenger.Broadcast<int, bool>("Messenger_PassPlatform_Shock", continuousCount, true);
                 Messenger.Broadcast("Messenger_BallHitCollider");
@@ -293,12 +293,12 @@ public class Ball : MSingleton<Ball>
                 ResetContinuousCount();
                 PlayDropPS(other.transform);
 
-                MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Break_Crush);
+                SoundController.Instance.PlayEffect(SoundsType.Break_Crush);
                 if (faceUp != null)
                 {
                     faceMat.SetTexture("_MainTex", faceUp);
                 }
-                MSingleton<BallScale>.Instance.PlayScaleAnima();
+                BallScale.Instance.PlayScaleAnima();
                 Messenger.Broadcast("Messenger_BallHitPlatform");
                 Platform.Vibrate(50);
                 isSuperBreakInSameFrame = true;
@@ -312,7 +312,7 @@ public class Ball : MSingleton<Ball>
             NGUITools.SetActive(ballEntity, false);
             PlayDeadPS();
             PlayDropPS(other.transform);
-            MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Dead);
+            SoundController.Instance.PlayEffect(SoundsType.Dead);
 
             PlayRipple(other.transform);
 
@@ -333,11 +333,11 @@ public class Ball : MSingleton<Ball>
             isCheckPassPlatform = false;
             Invoke("SetCheckPassPlatform", 0.35f);
 
-            MSingleton<TipMask>.Instance.SetMaskPos(other.gameObject);
+            TipMask.Instance.SetMaskPos(other.gameObject);
         }
         else if (other.gameObject.CompareTag("Success"))
         {
-            MSingleton<PlatformManager>.Instance.HitPlatform(true);
+            PlatformManager.Instance.HitPlatform(true);
 
             if (continuousCount > 0)
             {
@@ -348,12 +348,12 @@ public class Ball : MSingleton<Ball>
             isSuccess = true;
             //success event
             Messenger.Broadcast("Messenger_GameSuccess");
-            MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Drop_Leaf);
-            MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Win);
+            SoundController.Instance.PlayEffect(SoundsType.Drop_Leaf);
+            SoundController.Instance.PlayEffect(SoundsType.Win);
             PlayDropPS(other.transform);
-            MSingleton<BallScale>.Instance.PlayScaleAnima();
+            BallScale.Instance.PlayScaleAnima();
             
-            MSingleton<PlatformManager>.Instance.PlatformPlayAnimation();
+            PlatformManager.Instance.PlatformPlayAnimation();
 
             PlayRipple(other.transform);
             ballPhysics.SetVelocity();
@@ -385,9 +385,9 @@ public class Ball : MSingleton<Ball>
     private void BallBeRed()
     {
         isBeRed = true;
-        MSingleton<BallParticle>.Instance.ShowAllParticle();
-        MSingleton<BallTrail>.Instance.BeRed();
-        MSingleton<BallSelect>.Instance.BeRed();
+        BallParticle.Instance.ShowAllParticle();
+        BallTrail.Instance.BeRed();
+        BallSelect.Instance.BeRed();
     }
 
     private void SetCheckPassPlatform()
@@ -415,7 +415,7 @@ public class Ball : MSingleton<Ball>
         {
             // Drag fades from startDrag to endDrag as level progress goes from 0 to 1, for example
             // 1.0 at the midpoint with the defaults.
-            ballPhysics.Rigid.drag = Mathf.Lerp(startDrag, endDrag, MSingleton<PlatformManager>.Instance.GetProcess);
+            ballPhysics.Rigid.drag = Mathf.Lerp(startDrag, endDrag, PlatformManager.Instance.GetProcess);
         }
     }
 
@@ -431,14 +431,14 @@ public class Ball : MSingleton<Ball>
 
     public void PassPlatform()
     {
-        MSingleton<PlatformManager>.Instance.HitPlatform(false);
+        PlatformManager.Instance.HitPlatform(false);
         
         StartDrop();
 
         Messenger.Broadcast<int>("Messenger_PassPlatform", continuousCount);
         Messenger.Broadcast<int>("Messenger_ShowContinueTip", continuousCount);
 
-        MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Break_Break);
+        SoundController.Instance.PlayEffect(SoundsType.Break_Break);
 
         AddContinousCount();
 
@@ -496,7 +496,7 @@ public class Ball : MSingleton<Ball>
             StartDrop();
         }
         StopDeadPS();
-        MSingleton<BallScale>.Instance.StopPlay();
+        BallScale.Instance.StopPlay();
 
         Camera.main.transform.position = new Vector3(0, 21.97198f, -50) + Vector3.up * 20;
     }
@@ -511,7 +511,7 @@ public class Ball : MSingleton<Ball>
         NGUITools.SetActive(ballEntity, true);
         ballPhysics.SetKinematic(false);
 
-        MSingleton<BallScale>.Instance.StopPlay();
+        BallScale.Instance.StopPlay();
 
         NGUITools.SetActive(successEffect, false);
         // In pass-football mode the z differs slightly and it starts dropping immediately.
@@ -528,7 +528,7 @@ public class Ball : MSingleton<Ball>
 
         if (isPassFootball)
         {
-            MSingleton<FollowBallNpc>.Instance.MoveToOriginal();
+            FollowBallNpc.Instance.MoveToOriginal();
         }
 
         if (GameController.CurrGameType == GameType.Endless)
@@ -549,11 +549,11 @@ public class Ball : MSingleton<Ball>
 
     private void PlayRipple(Transform collision)
     {
-        if (!MSingleton<ThemeManager>.Instance.IsShowPlatformEffect)
+        if (!ThemeManager.Instance.IsShowPlatformEffect)
         {
             return;
         }
-        Transform trans = MSingleton<PoolController>.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_PlatformEffect, "Pool_Particle");
+        Transform trans = PoolController.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_PlatformEffect, "Pool_Particle");
         trans.position = collision.transform.position;
         trans.rotation = Quaternion.Euler(Vector3.zero);
 
@@ -605,22 +605,22 @@ public class Ball : MSingleton<Ball>
 
         // dropEffectIndex must be a valid index into
         // ConstantVar.ResourcePath_Particle_DropEffectArr; it is not range-checked.
-        dropEffectTrans = MSingleton<PoolController>.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_DropEffectArr[dropEffectIndex], "Pool_Particle");
+        dropEffectTrans = PoolController.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_DropEffectArr[dropEffectIndex], "Pool_Particle");
         dropEffectTrans.localRotation = Quaternion.Euler(Vector3.right * -90);
-        if (MSingleton<ThemeManager>.Instance.themeType == ThemeType.Horse01)
+        if (ThemeManager.Instance.themeType == ThemeType.Horse01)
         {
             dropEffectTrans.position = new Vector3(0, other.transform.position.y + 1.6f, -11);
         }
-        else if (MSingleton<ThemeManager>.Instance.themeType == ThemeType.Glow02)
+        else if (ThemeManager.Instance.themeType == ThemeType.Glow02)
         {
             dropEffectTrans.position = new Vector3(0, other.transform.position.y + 2f, - 11);
         }
-        else if (MSingleton<ThemeManager>.Instance.themeType == ThemeType.BasketBall01)
+        else if (ThemeManager.Instance.themeType == ThemeType.BasketBall01)
         {
             dropEffectTrans.position = new Vector3(0, other.transform.position.y + 0.8f, -11);
             dropEffectTrans.localRotation = Quaternion.identity;
         }
-        else if (MSingleton<ThemeManager>.Instance.themeType == ThemeType.BasketBall02)
+        else if (ThemeManager.Instance.themeType == ThemeType.BasketBall02)
         {
             dropEffectTrans.position = new Vector3(0, other.transform.position.y + 1.3f, -11);
             dropEffectTrans.localRotation = Quaternion.identity;
@@ -634,19 +634,19 @@ public class Ball : MSingleton<Ball>
         // Parented to the platform so the effect moves with it. Turning it off and on again
         // restarts pooled particles that were reused.
         dropEffectTrans.parent = other.transform;
-        MSingleton<PlatformManager>.Instance.SpawnDropEffect(dropEffectTrans);
+        PlatformManager.Instance.SpawnDropEffect(dropEffectTrans);
         NGUITools.SetActive(dropEffectTrans.gameObject, false);
         NGUITools.SetActive(dropEffectTrans.gameObject, true);
     }
 
     private void PlayDeadPS()
     {
-        MSingleton<BallDead>.Instance.ShowDeadPS();
+        BallDead.Instance.ShowDeadPS();
     }
 
     private void StopDeadPS()
     {
-        MSingleton<BallDead>.Instance.HideDeadPS();
+        BallDead.Instance.HideDeadPS();
     }
 
     #region Drop
@@ -701,7 +701,7 @@ public class Ball : MSingleton<Ball>
         }
         StartPass();
         Pass(passVelocity);
-        MSingleton<FollowBallNpc>.Instance.MoveToOriginal();
+        FollowBallNpc.Instance.MoveToOriginal();
         Invoke("StartDrop", 0.68f);
     }
 
@@ -740,7 +740,7 @@ public class Ball : MSingleton<Ball>
         StopRotateUpdate();
         rotateCircle.localEulerAngles = Vector3.zero;
         isPlayRotate = false;
-        MSingleton<BallLightPoint>.Instance.StopRotate();
+        BallLightPoint.Instance.StopRotate();
         NGUITools.SetActive(ballCamera.gameObject, true);
         mainCamera.cullingMask = cullingMaskNotRotate;
     }
@@ -764,7 +764,7 @@ public class Ball : MSingleton<Ball>
         isRotateBall = true;
         rotateTimer = 0;
         isPlayRotate = true;
-        MSingleton<BallLightPoint>.Instance.StartRotate();
+        BallLightPoint.Instance.StartRotate();
         isWaitForOver = !isStart;
     }
     
@@ -810,7 +810,7 @@ public class Ball : MSingleton<Ball>
                 rotateCircle.localEulerAngles = Vector3.zero;
                 isRotateBall = false;
                 isPlayRotate = false;
-                MSingleton<BallLightPoint>.Instance.StopRotate();
+                BallLightPoint.Instance.StopRotate();
                 NGUITools.SetActive(ballCamera.gameObject, true);
                 mainCamera.cullingMask = cullingMaskNotRotate;
             }

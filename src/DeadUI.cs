@@ -21,13 +21,13 @@ public class DeadUI : UIFrame.BaseUI
 
 	// Platform's video-closed callback broadcasts Messenger_Revive for type 0.
 	void ClickRevive (GameObject go) {
-		MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Button);
+		SoundController.Instance.PlayEffect(SoundsType.Button);
 		Platform.VideoAdsType = 0;
 		Platform.ShowVideoAds();
 	}
 
 	void ClickRestart (GameObject go) {
-		MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Button);
+		SoundController.Instance.PlayEffect(SoundsType.Button);
 		Messenger.Broadcast("Messenger_OpenTransitionUI");
 	}
 }

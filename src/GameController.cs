@@ -121,7 +121,7 @@ public class GameController : MonoBehaviour
         //开始游戏
         Messenger.Broadcast("Messenger_StartGame");
         isGameActive = true;
-        MSingleton<SoundController>.Instance.PlayBg(SoundsType.Bg_Wind);
+        SoundController.Instance.PlayBg(SoundsType.Bg_Wind);
     }
 
     void StartMessenger()

@@ -19,7 +19,7 @@ public class ParticleSystemController : MSingleton<ParticleSystemController>
     public void ShowGoalEffect(Transform parent) {
 
         //星形特效
-        Transform effect = MSingleton<PoolController>.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_GoalEffect, "Pool_Particle");
+        Transform effect = PoolController.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_GoalEffect, "Pool_Particle");
         effect.SetParent(parent, false);
         effect.localPosition = Vector3.zero;
         effect.localRotation = Quaternion.Euler(Vector3.left * 90f);
@@ -40,7 +40,7 @@ public class ParticleSystemController : MSingleton<ParticleSystemController>
             return;
         }
 
-        Transform effect = MSingleton<PoolController>.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_ShockEffect, "Pool_Particle");
+        Transform effect = PoolController.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_ShockEffect, "Pool_Particle");
         effect.localRotation = Quaternion.identity;
 
         effect.position = Ball.Instance.transform.position;
@@ -56,7 +56,7 @@ public class ParticleSystemController : MSingleton<ParticleSystemController>
             return;
         }
 
-        Transform effect = MSingleton<PoolController>.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_ShockEffect, "Pool_Particle");
+        Transform effect = PoolController.Instance.SpawnItem(ConstantVar.ResourcePath_Particle_ShockEffect, "Pool_Particle");
         effect.localRotation = Quaternion.identity;
 
         effect.position = Ball.Instance.transform.position;

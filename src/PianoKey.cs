@@ -32,8 +32,8 @@ public class PianoKey : MonoBehaviour {
 		if (lightLine != null) lightLineMeshRenderer = lightLine.GetComponent<MeshRenderer>();
 		// The hit and original materials come from PlatformManager, so it must exist before this
 		// Awake runs.
-		beMat = MSingleton<PlatformManager>.Instance.pianoKeyBeHitMat;
-		oriMat = MSingleton<PlatformManager>.Instance.pianoKeyOriMat;
+		beMat = PlatformManager.Instance.pianoKeyBeHitMat;
+		oriMat = PlatformManager.Instance.pianoKeyOriMat;
 
 		ed = new EventDelegate(HideLightLineRenderer);
 		ed1 = new EventDelegate(BeOriPianoKeyMat);
@@ -45,7 +45,7 @@ public class PianoKey : MonoBehaviour {
 		if (other.gameObject.CompareTag("Ball") && !isFail && collider.enabled
 		    && GameController.IsGameActive && !GameController.isPauseUI)
 		{
-			MSingleton<SoundController>.Instance.PlayPianoKey(keySoundType);
+			SoundController.Instance.PlayPianoKey(keySoundType);
 			PlayEffect();
 			mMeshRenderer.material = beMat;
 			if (tr != null) 
@@ -78,7 +78,7 @@ public class PianoKey : MonoBehaviour {
 		tr = UITweener.Begin<TweenRotation>(pianoKey.gameObject, 0.15f);
 		tr.from = pianoKey.localEulerAngles.y*Vector3.up;
 		tr.to = pianoKey.localEulerAngles.y*Vector3.up + Vector3.right*3.5f;
-		tr.animationCurve = MSingleton<PlatformManager>.Instance.pianoKeyAnimaCurve;
+		tr.animationCurve = PlatformManager.Instance.pianoKeyAnimaCurve;
 	}
 	void LightLinePlay()
 	{
@@ -88,14 +88,13 @@ public class PianoKey : MonoBehaviour {
 		lightLineTS = UITweener.Begin<TweenScale>(lightLineMeshRenderer.gameObject, 1.5f);
 		lightLineTS.from = new Vector3(1, 0, 1);
 		lightLineTS.to = new Vector3(1, 0.75f, 1);
-		lightLineTS.animationCurve = MSingleton<PlatformManager>.Instance.pianoLightLineAnimaCurve;
+		lightLineTS.animationCurve = PlatformManager.Instance.pianoLightLineAnimaCurve;
 		if (!lightLineTS.onFinished.Contains(ed)) {
 			lightLineTS.AddOnFinished(ed);
 		}
 		// Picks a random tint only when colours are set up; otherwise the current tint is kept.
-		if (MSingleton<PlatformManager>.Instance.lightLineColorArr.Length > 0) {
-			lightLineMeshRenderer.material.SetColor("_TintColor", MSingleton<PlatformManager>.
-			    Instance.lightLineColorArr[Random.Range(0, MSingleton<PlatformManager>.Instance.lightLineColorArr.Length)]);
+		if (PlatformManager.Instance.lightLineColorArr.Length > 0) {
+			lightLineMeshRenderer.material.SetColor("_TintColor", PlatformManager.Instance.lightLineColorArr[Random.Range(0, PlatformManager.Instance.lightLineColorArr.Length)]);
 		}
 	}
 	void HideLightLineRenderer()

@@ -441,7 +441,7 @@ public class Platform : MonoBehaviour {
 
 	public void OnInterstitialAdClosed (string str) {
 		Debug.Log ("OnInterstitialAdClosed callback");
-		MSingleton<AdsController>.Instance.ResetFullScreenAd ();
+		AdsController.Instance.ResetFullScreenAd ();
 		Messenger.Broadcast ("Messenger_CloseInterstitialAd");
 	}
 

@@ -70,7 +70,7 @@ public class PlatformManager : MSingleton<PlatformManager> {
 			Transform t = AddPlatform (tierPaths [Mathf.Min ((i + level) / 8, 4)] (), Random.Range (0f, 360f));
 			// About one platform in ten carries a speed-up prop (Born checks whether props are on).
 			if (Random.Range (0, 10) == 0) {
-				MSingleton<PlatformProp_Acc>.Instance.Born (t);
+				PlatformProp_Acc.Instance.Born (t);
 			}
 		}
 		AddPlatform (PlatformPath.GetLastPlatformPath (), 0);
@@ -86,13 +86,13 @@ public class PlatformManager : MSingleton<PlatformManager> {
 			c.enabled = true;
 		}
 		platforms.Add (t);
-		MSingleton<StaveController>.Instance.BornCylinders (cylinder);
+		StaveController.Instance.BornCylinders (cylinder);
 		return t;
 	}
 
 	Transform Spawn (string path, float y, float angle)
 	{
-		Transform t = MSingleton<PoolController>.Instance.SpawnItem (path, poolName);
+		Transform t = PoolController.Instance.SpawnItem (path, poolName);
 		t.parent = platformTrans;
 		t.localPosition = Vector3.up * y;
 		t.localRotation = Quaternion.Euler (Vector3.up * angle);
@@ -116,8 +116,8 @@ public class PlatformManager : MSingleton<PlatformManager> {
 			PoolManager.Pools [poolName].Despawn (cylinder);
 			cylinder = null;
 		}
-		MSingleton<StaveController>.Instance.DespawnAllCylinders ();
-		MSingleton<PlatformProp_Acc>.Instance.DespawnAll ();
+		StaveController.Instance.DespawnAllCylinders ();
+		PlatformProp_Acc.Instance.DespawnAll ();
 	}
 
 	/// <summary>
@@ -135,7 +135,7 @@ public class PlatformManager : MSingleton<PlatformManager> {
 		}
 		platforms [currIndex].gameObject.SetActive (false);
 		currIndex++;
-		MSingleton<StaveController>.Instance.MoveCylinders ();
+		StaveController.Instance.MoveCylinders ();
 	}
 
 	// A super break turns off the struck platform's keys so the ball falls through it; the pass
@@ -173,6 +173,6 @@ public class PlatformManager : MSingleton<PlatformManager> {
 
 	void Success ()
 	{
-		MSingleton<ParticleSystemController>.Instance.ShowGoalEffect (platforms [platforms.Count - 1]);
+		ParticleSystemController.Instance.ShowGoalEffect (platforms [platforms.Count - 1]);
 	}
 }

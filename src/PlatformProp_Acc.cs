@@ -18,7 +18,7 @@ public class PlatformProp_Acc : MSingleton<PlatformProp_Acc> {
 		if (!ABTest.IsBornSpeedUpProp ()) {
 			return;
 		}
-		Transform prop = MSingleton<PoolController>.Instance.SpawnItem ("PoolManager/Prop/AccProp", "Pool_Prop");
+		Transform prop = PoolController.Instance.SpawnItem ("PoolManager/Prop/AccProp", "Pool_Prop");
 		prop.parent = this.transform;
 		// Placed 1.1 units above the platform origin and turned only on Y to match the platform
 		// heading.

@@ -34,7 +34,7 @@ public class PlatformRotate : MonoBehaviour
 		// values.
 		tr = TweenRotation.Begin (gameObject, range / speedR, Quaternion.Euler (transform.up * fromAngle));
 		tr.style = UITweener.Style.Loop;
-		tr.animationCurve = MSingleton<PlatformManager>.Instance.platformRotateCurve;
+		tr.animationCurve = PlatformManager.Instance.platformRotateCurve;
 
 		tr.from = Vector3.up * fromAngle;
 		tr.to = Vector3.up * toAngle;

@@ -18,7 +18,7 @@ public class PlatformScale : MonoBehaviour
 		ts.from = Vector3.right + Vector3.forward + Vector3.up * fromScaleY;
 		ts.to = Vector3.right + Vector3.forward + Vector3.up * toScaleY;
 		ts.style = UITweener.Style.Loop;
-		ts.animationCurve = MSingleton<PlatformManager>.Instance.platformRotateCurve;
+		ts.animationCurve = PlatformManager.Instance.platformRotateCurve;
 	}
 
 	void OnEnable ()

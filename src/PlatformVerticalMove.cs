@@ -18,7 +18,7 @@ public class PlatformVerticalMove : MonoBehaviour
 		tp.from = Vector3.up * fromPosY;
 		tp.to = Vector3.up * toPosY;
 		tp.style = UITweener.Style.Loop;
-		tp.animationCurve = MSingleton<PlatformManager>.Instance.platformRotateCurve;
+		tp.animationCurve = PlatformManager.Instance.platformRotateCurve;
 	}
 
 	void OnEnable ()

@@ -192,7 +192,7 @@ public class RateController : MSingleton<RateController>
 
         if (!isCompletedCondition_3)
         {
-            if (MSingleton<UIFrame.UIManager>.Instance.GetCurrScore() >= scoreCondition ||
+            if (UIFrame.UIManager.Instance.GetCurrScore() >= scoreCondition ||
                 PlayerPrefsManger.BESTSCORE_STORY >= scoreCondition)
             {
                 isCompletedCondition_3 = true;

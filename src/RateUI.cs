@@ -72,7 +72,7 @@ public class RateUI : UIFrame.BaseUI
             return;
         }
 
-        MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Button);
+        SoundController.Instance.PlayEffect(SoundsType.Button);
         Messenger.Broadcast("Messenger_HideQueue");
         Platform.Rating();
 
@@ -87,7 +87,7 @@ public class RateUI : UIFrame.BaseUI
                 return;
         }
 
-        MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Button);
+        SoundController.Instance.PlayEffect(SoundsType.Button);
         Messenger.Broadcast("Messenger_HideQueue");
         // Closing sends the same message as rating, so a listener waiting for the prompt resumes
         // either way.

@@ -62,7 +62,7 @@ public class StaveController : MSingleton<StaveController> {
 		if (cylinders.Count > 2) {
 			return;
 		}
-		Transform cylinder = MSingleton<PoolController>.Instance.SpawnItem(GetStaveCylinderName(), "Pool_Note");
+		Transform cylinder = PoolController.Instance.SpawnItem(GetStaveCylinderName(), "Pool_Note");
 		cylinder.parent = parent;
 		cylinder.localScale = Vector3.one;
 		if (cylinders.Count == 0) {
@@ -131,7 +131,7 @@ public class StaveController : MSingleton<StaveController> {
 		// Needs at least one cylinder. It keeps adding cylinders below while the lowest is less
 		// than 3 units under the reference height.
 		if((PlatformManager.GetCurrPlatformPos().y) +currPlatformOffset - cylinders[cylinders.Count-1].position.y < 3){
-			Transform cylinder = MSingleton<PoolController>.Instance.SpawnItem(GetStaveCylinderName(), "Pool_Note");
+			Transform cylinder = PoolController.Instance.SpawnItem(GetStaveCylinderName(), "Pool_Note");
 			cylinder.parent = cylinders[cylinders.Count-1].parent;
 			cylinder.localScale = Vector3.one;
 			cylinder.position = cylinders[cylinders.Count-1].position + Vector3.down*9;

@@ -156,7 +156,7 @@ public class SuccessUI : UIFrame.BaseUI
 
     void CheckRate()
     {
-        if (!MSingleton<RateController>.Instance.CheckCondition())
+        if (!RateController.Instance.CheckCondition())
         {
             Invoke("Init1", 2);
         }
@@ -303,7 +303,7 @@ public class SuccessUI : UIFrame.BaseUI
 
     public void ClickNextLevel()
     {
-        MSingleton<SoundController>.Instance.PlayEffect(SoundsType.Button);
+        SoundController.Instance.PlayEffect(SoundsType.Button);
         NextLevel();
     }
 }

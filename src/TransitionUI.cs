@@ -95,9 +95,9 @@ public class TransitionUI : UIFrame.BaseUI
 
     void CheckAndShowInterstitialAd()
     {
-        MSingleton<AdsController>.Instance.ShowFullScreenAd();
+        AdsController.Instance.ShowFullScreenAd();
 
-        if (MSingleton<AdsController>.Instance.IsShowInterstitial)
+        if (AdsController.Instance.IsShowInterstitial)
         {
             ShowWaitingUI();
             Messenger.AddListener("Messenger_CloseInterstitialAd", OnInterstitialAdClosed);

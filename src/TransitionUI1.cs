@@ -29,9 +29,9 @@ public class TransitionUI1 : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        MSingleton<AdsController>.Instance.ShowFullScreenAd();
+        AdsController.Instance.ShowFullScreenAd();
 
-        if(MSingleton<AdsController>.Instance.IsShowInterstitial)
+        if(AdsController.Instance.IsShowInterstitial)
         {
             Messenger.AddListener("Messenger_CloseInterstitialAd",OnInterstitialAdClosed);
             NGUITools.SetActive(gameObject, true);

@@ -11,9 +11,9 @@ namespace Doodle {
 		// An effect plays once; otherwise it is music, which SoundController always loops.
 		public static void PlaySound (SoundsType type, bool isEffect, bool loop) {
 			if (isEffect) {
-				MSingleton<SoundController>.Instance.PlayEffect (type);
+				SoundController.Instance.PlayEffect (type);
 			} else {
-				MSingleton<SoundController>.Instance.PlayBg (type);
+				SoundController.Instance.PlayBg (type);
 			}
 		}
 	}
