@@ -30,11 +30,11 @@ public class Ball : MSingleton<Ball>
 
     private int continuousCount;
     // Super Break
-    private int superContinousCount = 15;
+    private int superContinuousCount = 15;
 
     // Speed up color
     private float yOffset;
-    private float oriyYoffset;
+    private float oriYoffset;
     /// <summary>
     /// While accelerating, CheckBallPos sees the ball 5 units lower, so platforms count as passed
     /// before the ball reaches them.
@@ -132,7 +132,7 @@ public class Ball : MSingleton<Ball>
 
     }
 
-    private int Testttt(int[] arr)
+    private int SumDistinctValuesOfSubarrays(int[] arr)
     {
 
         int totalCount = 0;
@@ -224,7 +224,7 @@ public class Ball : MSingleton<Ball>
 
             // A super break smashes through even a Fail platform below and returns early, skipping
             // the combo reset at the end of the method.
-            if (continuousCount >= superContinousCount)
+            if (continuousCount >= superContinuousCount)
             {
                 PlatformManager.Instance.HitPlatform(true);
 
@@ -281,7 +281,7 @@ public class Ball : MSingleton<Ball>
                 Messenger.Broadcast<int>("Messenger_ShowMotivateTip", continuousCount);
             }
             
-            if (continuousCount >= superContinousCount)
+            if (continuousCount >= superContinuousCount)
             {
                 PlatformManager.Instance.HitPlatform(true);
 
@@ -440,7 +440,7 @@ public class Ball : MSingleton<Ball>
 
         SoundController.Instance.PlayEffect(SoundsType.Break_Break);
 
-        AddContinousCount();
+        AddContinuousCount();
 
         //Super break
         if (faceDown != null)
@@ -458,7 +458,7 @@ public class Ball : MSingleton<Ball>
                 accPassCount = 0;
                 isAcc = false;
                 mCollider.enabled = true;
-                yOffset = oriyYoffset;
+                yOffset = oriYoffset;
             }
             // The red look is applied once per acceleration; isBeRed is cleared when the next prop
             // is picked up.
@@ -542,7 +542,7 @@ public class Ball : MSingleton<Ball>
         continuousCount = 0;
     }
 
-    private void AddContinousCount()
+    private void AddContinuousCount()
     {
         continuousCount += 1;
     }
@@ -584,17 +584,17 @@ public class Ball : MSingleton<Ball>
         dropEffectIndex = index;
     }
 
-    private float lsetPlayDropPSTime;
+    private float lastPlayDropPSTime;
 
     private void PlayDropPS(Transform other)
     {
         // Drop effects are throttled to one per 0.1 seconds, and the timestamp updates even when
         // the same-frame check below skips the spawn.
-        if (Mathf.Abs(Time.time - lsetPlayDropPSTime) < 0.1f)
+        if (Mathf.Abs(Time.time - lastPlayDropPSTime) < 0.1f)
         {
             return;
         }
-        lsetPlayDropPSTime = Time.time;
+        lastPlayDropPSTime = Time.time;
 
         if (isSameFrame)
         {

@@ -16,10 +16,10 @@ public class ChangeScene : MonoBehaviour {
         PlayerPrefsManger.SetBallData(5, new BallData(0, true));
         Messenger.Broadcast<int>("Messenger_ChangeSelectBall", 1);
         PlayerPrefsManger.SetBallID(1);
-        InvokeRepeating("hidehidehide",0.1f,2f);
+        InvokeRepeating("HideFakeLoading",0.1f,2f);
     }
 
-    void hidehidehide()
+    void HideFakeLoading()
     {
         Platform.HideFakeLoading();
     }

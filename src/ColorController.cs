@@ -103,10 +103,10 @@ public class ColorController : MonoBehaviour
     public Ball ball;
     public GameObject[] speedup01Arr;
     private void Awake() {
-        Messenger.AddListener("Messenger_StartGame", ChnageScene_Simple);  
+        Messenger.AddListener("Messenger_StartGame", ChangeScene_Simple);  
     }
 
-    private void ChnageScene_Simple() {
+    private void ChangeScene_Simple() {
         int currLevel = PlayerPrefsManger.CURRLEVEL;     
         // Levels cycle through five looks: level 1 and level 6 both give index 0, level 7 gives 1.
         // The simple-mode arrays need at least five entries.

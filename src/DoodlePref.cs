@@ -10,7 +10,7 @@ public class DoodlePref {
 	private static DoodlePref _instance;
 
 	private int userCoins;
-	private bool initiliazed;
+	private bool initialized;
 
 	/// <summary>
 	/// Lazily creates the single instance and loads stored values on first access.
@@ -45,11 +45,11 @@ public class DoodlePref {
 	}
 
 	public void init() {
-		if (initiliazed) {
+		if (initialized) {
 			return;
 		}
 
-		initiliazed = true;
+		initialized = true;
 
 		// The flag defaults to 1, so a missing key counts as the first launch.
 		isFirstOpen = (PlayerPrefs.GetInt ("firstOpen", 1) == 1);
@@ -77,14 +77,14 @@ public class DoodlePref {
 	}
 
 	public int GetOnSaleBuyCount () {
-		if (!initiliazed) {
+		if (!initialized) {
 			init ();
 		}
 		return OnSaleBuyCount;
 	}
 
 	public void SetOnSaleBuyCount (int count) {
-		if (!initiliazed) {
+		if (!initialized) {
 			init ();
 		}
 		OnSaleBuyCount = count;
@@ -95,7 +95,7 @@ public class DoodlePref {
 	/// Negative amounts subtract; no bound is applied, so the total can go below zero.
 	/// </summary>
 	public void AddCoins (int coins) {
-		if (!initiliazed) {
+		if (!initialized) {
 			init ();
 		}
 
@@ -104,7 +104,7 @@ public class DoodlePref {
 	}
 
 	public int GetUserCoins() {
-		if (!initiliazed) {
+		if (!initialized) {
 			init ();
 		}
 
@@ -112,7 +112,7 @@ public class DoodlePref {
 	}
 
 	public void SaveCoins() {
-		if (!initiliazed) {
+		if (!initialized) {
 			init ();
 		}
 

@@ -64,7 +64,7 @@ public class GameController : MonoBehaviour
     void Awake()
     {
         Messenger.AddListener("Messenger_StartGame", StartMessenger);
-        Messenger.AddListener("Messenger_Revive", SurviveMessegner);
+        Messenger.AddListener("Messenger_Revive", SurviveMessenger);
         Messenger.AddListener("Messenger_GameFail", SetInactive);
         Messenger.AddListener("Messenger_GameSuccess", Success);
 
@@ -131,7 +131,7 @@ public class GameController : MonoBehaviour
         isHasSurvive = false;
     }
 
-    void SurviveMessegner()
+    void SurviveMessenger()
     {
         isGameActive = true;
 

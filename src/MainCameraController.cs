@@ -28,7 +28,7 @@ public class MainCameraController : MonoBehaviour
 	}
 
 
-	void ResetPostion()
+	void ResetPosition()
 	{
 		mTrans.position = new Vector3(0,49.33154f,-50);
 	}

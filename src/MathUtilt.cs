@@ -15,7 +15,7 @@ public class MathUtilt : MonoBehaviour
     /// <summary>
     /// The angle is in radians, passed straight to Math.Sin and Math.Cos.
     /// </summary>
-    public static Vector3 RotateArroundYAxis(Vector3 dir, float angle)
+    public static Vector3 RotateAroundYAxis(Vector3 dir, float angle)
     {
         Matrix4x4 matrix = Matrix4x4.identity;
         float sin = (float)Math.Sin(angle);
@@ -27,7 +27,7 @@ public class MathUtilt : MonoBehaviour
         Vector3 retVector = matrix.MultiplyVector(dir);
         return retVector;
     }
-    public static void MakeSpritePrefect(UISprite sprite, int size)
+    public static void MakeSpritePerfect(UISprite sprite, int size)
     {
         sprite.MakePixelPerfect();
 

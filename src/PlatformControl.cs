@@ -110,7 +110,7 @@ public class PlatformControl : MonoBehaviour {
 			//左右滑动距离的正负 也是旋转的方向
 			float dir = -Mathf.Sign(endPos.x - startPos.x);
 			//根据旋转速度 方向 旋转快慢因素 得到一个最知识度
-			float dd = dir*scale*rotateSpeed;
+			float deltaAngle = dir*scale*rotateSpeed;
 
 			// The first drag after a start broadcasts the turn message once.
 			if(isRestart){
@@ -121,7 +121,7 @@ public class PlatformControl : MonoBehaviour {
 			//这里是实时旋转
 			currentAngleSpeed = 0;
 			if(scale > minSwipeDistX){		//动的快的判断为滑动 就记录 动的慢的判定为误触 不记录
-				speedList.Add(dd);
+				speedList.Add(deltaAngle);
 			}else{
 				speedList.Add(0);
 			}
@@ -129,7 +129,7 @@ public class PlatformControl : MonoBehaviour {
 			if(speedList.Count > 4){
 				speedList.RemoveAt(0);
 			}
-			currentAngle += dd;
+			currentAngle += deltaAngle;
 
 			startPos = endPos;
 		}

@@ -103,9 +103,9 @@ public class PlayerPrefsManger : MonoBehaviour
         string lastTime = PlayerPrefs.GetString("PlayerPrefs_LastDateTime", string.Empty);
 
         if (lastTime != string.Empty) {
-            string[] timeParmas = lastTime.Split(ballDataSep, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] timeParams = lastTime.Split(ballDataSep, System.StringSplitOptions.RemoveEmptyEntries);
             // Saved as "year : month : day" with the same ':' split.
-            return new DateTimeData(int.Parse(timeParmas[0]), int.Parse(timeParmas[1]), int.Parse(timeParmas[2]));
+            return new DateTimeData(int.Parse(timeParams[0]), int.Parse(timeParams[1]), int.Parse(timeParams[2]));
 
         }
 

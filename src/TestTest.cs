@@ -8,7 +8,7 @@ public class TestTest : MonoBehaviour {
 	private DialogRate dialogRate;
 	private DialogDailyBonus dialogDailyBonus;
 
-	private static bool isFullScreeShowed;
+	private static bool isFullScreenShowed;
 	private static bool isFakeLoadingHided;
 
 	/// <summary>
@@ -21,8 +21,8 @@ public class TestTest : MonoBehaviour {
 			isFakeLoadingHided = true;
 			Platform.HideFakeLoading();
 		}
-		if (isFakeLoadingHided && !isFullScreeShowed) {
-			isFullScreeShowed = true;
+		if (isFakeLoadingHided && !isFullScreenShowed) {
+			isFullScreenShowed = true;
 			Platform.ShowAdsInterstitial ();
 		}
 		if (isFakeLoadingHided && !isDailyBonusShowed) {

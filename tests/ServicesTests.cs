@@ -220,11 +220,11 @@ public class ServicesTests : GameTest
 		Assert.Equal(Enumerable.Range(1, 10), list.OrderBy(x => x));
 		Assert.Equal(-90, MathUtilt.AngleRelativeAxis(Vector3.right, Vector3.forward, Vector3.up), 1e-3);
 		Assert.Equal(90, MathUtilt.AngleRelativeAxis(Vector3.forward + Vector3.up, Vector3.right, Vector3.up), 1e-3);
-		Game.Near(Vector3.forward, MathUtilt.RotateArroundYAxis(Vector3.right, Mathf.PI / 2));
+		Game.Near(Vector3.forward, MathUtilt.RotateAroundYAxis(Vector3.right, Mathf.PI / 2));
 		UISprite sprite = new GameObject("sprite").AddComponent<UISprite>();
 		sprite.width = 200;
 		sprite.height = 100;
-		MathUtilt.MakeSpritePrefect(sprite, 50);
+		MathUtilt.MakeSpritePerfect(sprite, 50);
 		Assert.Equal((50, 25), (sprite.width, sprite.height));
 		UnityEngine.Object.Destroy(sprite.gameObject);
 	}
