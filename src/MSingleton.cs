@@ -17,7 +17,7 @@ public class MSingleton<T> : MonoBehaviour where T : MSingleton<T>
             if (object.ReferenceEquals(_Instance, null))
             {
                 Debug.LogWarning(typeof(T).Name + " forget addComponent ? /// get _instance before this.awake? /// forge base.awake ? ");
-                return null as T;
+                return null;
             }
             return _Instance as T;
         }

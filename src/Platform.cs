@@ -325,7 +325,7 @@ public class Platform : MonoBehaviour {
 	public static string GetPhoneModel() {
 		if (currentActivity != null)
 			return currentActivity.Call<string>("getModel");
-		return System.String.Empty;
+		return string.Empty;
 	}
 
 	public static void ShareImage(string imagePath, string text, int extraData) {
