@@ -31,7 +31,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_LevelStart_BuildsTowerPlacesBallSetsLookCameraFollows ()
+	public void LevelStart_BuildsTowerPlacesBallSetsLookCameraFollows ()
 	{
 		StartLevel(3);
 		var p = Game.Platforms();
@@ -52,7 +52,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Swipe_TurnsTowerWithInertia_HeldGameButtonBlocksIt ()
+	public void Swipe_TurnsTowerWithInertia_HeldGameButtonBlocksIt ()
 	{
 		StartLevel(1);
 		Transform tower = Game.Find("Tower").transform;
@@ -89,7 +89,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Bounce_VelocityNoteKeyTweenDropEffectRippleSquash ()
+	public void Bounce_VelocityNoteKeyTweenDropEffectRippleSquash ()
 	{
 		StartLevel(2);
 		Transform key = Game.Platforms()[0].Find("key0");
@@ -113,7 +113,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_FallThroughGaps_PassComboLooksDragScore ()
+	public void FallThroughGaps_PassComboLooksDragScore ()
 	{
 		StartLevel(1);
 		Game.Select(8);    // its trail (and its colour changer) wakes up
@@ -160,7 +160,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_SuperBreak_After15InARow_ShockSmashesPlatform ()
+	public void SuperBreak_After15InARow_ShockSmashesPlatform ()
 	{
 		StartLevel(10);
 		for (int i = 0; i < 15; i++) Ball.Instance.PassPlatform();
@@ -175,7 +175,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_SpeedUpProp_NotBornInLevels_PickupFallsThroughSix ()
+	public void SpeedUpProp_NotBornInLevels_PickupFallsThroughSix ()
 	{
 		StartLevel(1);
 		Game.Select(5);
@@ -197,7 +197,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job08_DeathOnFailKey_GameOverEffectsAnalyticsTipMaskDeadUI ()
+	public void DeathOnFailKey_GameOverEffectsAnalyticsTipMaskDeadUI ()
 	{
 		StartLevel(10);
 		Game.Select(3);
@@ -222,7 +222,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_ReviveAfterVideoOncePerLevel_ThenRestart ()
+	public void ReviveAfterVideoOncePerLevel_ThenRestart ()
 	{
 		StartLevel(10, 2);
 		Assert.True(Game.Play('F', () => !GameController.IsGameActive, 10));
@@ -250,7 +250,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_Win_PassesLevelSavesBestUnlocksSkinGoalEffectSuccessUI ()
+	public void Win_PassesLevelSavesBestUnlocksSkinGoalEffectSuccessUI ()
 	{
 		StartLevel(1);
 		PlayerPrefs.SetInt("PlayerPrefs_BestScore", 0);
@@ -276,7 +276,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_NextLevel_TransitionSlidesInterstitialThenNextLevelStarts ()
+	public void NextLevel_TransitionSlidesInterstitialThenNextLevelStarts ()
 	{
 		StartLevel(2);
 		Messenger.Broadcast("Messenger_GameSuccess");     // the ball's win message
@@ -295,7 +295,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_PlatformPartsMoveInLoops ()
+	public void PlatformPartsMoveInLoops ()
 	{
 		StartLevel(12);
 		Game.Run(0.5f, null, false, 0.05f);
@@ -330,7 +330,7 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_StaveNotes_OffByABTest_StaveFacesNoteNearest200 ()
+	public void StaveNotes_OffByABTest_StaveFacesNoteNearest200 ()
 	{
 		StartLevel(3);
 		Ball.Instance.PassPlatform();

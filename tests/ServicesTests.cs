@@ -13,7 +13,7 @@ public class ServicesTests : GameTest
 	static int Count (string text, string part) { return text.Split(part).Length - 1; }
 
 	[Fact]
-	public void Job14_LoginDays_ANewDayCountsOnce ()
+	public void LoginDays_ANewDayCountsOnce ()
 	{
 		PlayerPrefsManger.SetBallData(22, new BallData(0, false));   // 7 login days
 		DateTime yesterday = DateTime.Now.AddDays(-1);
@@ -43,7 +43,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Ads_BannerReadinessAnalytics_TestPanels ()
+	public void Ads_BannerReadinessAnalytics_TestPanels ()
 	{
 		AdsController ads = AdsController.Instance;
 		ads.ShowBanner();
@@ -85,7 +85,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void Job18_Purchase_BillingUnpaid_SuccessMakesAdsFree ()
+	public void Purchase_BillingUnpaid_SuccessMakesAdsFree ()
 	{
 		Assert.Contains("Android: internalCreateBilling(\"adfree_249\")", Game.Since(0));
 		Platform.Billing(Platform.coinSkus[0]);
@@ -99,7 +99,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_ScreenshotPng_DeviceBridges_NotificationsOnFocusAndQuit ()
+	public void ScreenshotPng_DeviceBridges_NotificationsOnFocusAndQuit ()
 	{
 		Platform bridge = Platform.Instance;
 		string path = null;
@@ -136,7 +136,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void Job20_SoundMusicSwitches_Coins_SaleTimer_Analytics ()
+	public void SoundMusicSwitches_Coins_SaleTimer_Analytics ()
 	{
 		DoodlePref pref = DoodlePref.Instance;
 		SoundManager.PlaySound(SoundManager.SOUND_BUTTON, true, false);
@@ -211,7 +211,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void Job26_Utilities_ShuffleAndAngles ()
+	public void Utilities_ShuffleAndAngles ()
 	{
 		UnityEngine.Random.InitState(3);
 		List<int> list = Enumerable.Range(1, 10).ToList();

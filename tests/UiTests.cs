@@ -8,7 +8,7 @@ using Xunit;
 public class UiTests : GameTest
 {
 	[Fact]
-	public void Job01_ThemeSelectThenPlay_LoadsTheGame ()
+	public void ThemeSelectThenPlay_LoadsTheGame ()
 	{
 		Assert.Equal(1, Application.loadedLevel);
 		Assert.Null(Game.Find("Play"));                   // the select screen is gone
@@ -19,7 +19,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_RatePrompt_ConditionsRateUITimeScale_DoodleDialogRate ()
+	public void RatePrompt_ConditionsRateUITimeScale_DoodleDialogRate ()
 	{
 		RateController rate = RateController.Instance;
 		StartLevel(3);
@@ -53,7 +53,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job13_BallSkins_UnlockProgress_SelectSpawnsSkinAndItsParts ()
+	public void BallSkins_UnlockProgress_SelectSpawnsSkinAndItsParts ()
 	{
 		StartLevel(1);
 		PlayerPrefs.SetInt("PlayerPrefs_BestScore", 0);
@@ -92,7 +92,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_DailyBonus_ShownOnceAfterLoading_ClaimGivesCoinsAndStreak ()
+	public void DailyBonus_ShownOnceAfterLoading_ClaimGivesCoinsAndStreak ()
 	{
 		DialogDailyBonus first = Game.FirstBonus;
 		Assert.NotNull(first);
@@ -118,7 +118,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_Keys_DAndROpenDialogs_EscapeClosesTopThenOpensExit ()
+	public void Keys_DAndROpenDialogs_EscapeClosesTopThenOpensExit ()
 	{
 		Game.Key(KeyCode.D);
 		DialogDailyBonus bonus = Object.FindObjectsOfType<DialogDailyBonus>().Single(d => d != Game.FirstBonus);
@@ -138,7 +138,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_ScreenFitting_WideAndTallScreens ()
+	public void ScreenFitting_WideAndTallScreens ()
 	{
 		var uis = UIFrame.UIManager.Instance.uis;
 		GameObject top = uis.OfType<GameUI>().Single().transform.Find("Top").gameObject, bg = Game.Find("Scene/Bg");
@@ -169,7 +169,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job24_TuningPanels_SetGravityDragsAndSwipe ()
+	public void TuningPanels_SetGravityDragsAndSwipe ()
 	{
 		Transform panel = Game.Find("UI Root").transform.Find("TuningPanel");
 		ShouGanFuck tune = panel.GetComponent<ShouGanFuck>();
@@ -198,7 +198,7 @@ public class UiTests : GameTest
 	}
 
 	[Fact]
-	public void Job25_EffectScripts ()
+	public void EffectScripts ()
 	{
 		StartLevel(1);
 		// the shock's light flickers (a pooled copy made anew flickers from its Start)
