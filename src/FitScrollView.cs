@@ -1,4 +1,5 @@
 using UnityEngine;
+using Doodle;
 
 public class FitScrollView : MonoBehaviour 
 {
@@ -15,7 +16,7 @@ public class FitScrollView : MonoBehaviour
         // the same screen space, and the grid moves up by half the added height.
         if (width / height < 3 / 5f)
         {
-            float ratio = 800 / (height / width) / 480;
+            float ratio = DConsts.STANDARD_SCREEN_HEIGHT / (height / width) / DConsts.STANDARD_SCREEN_WIDTH;
             transform.localScale = Vector3.one * ratio;
             //宽度不变，高度变短
             //背景以前的高度
@@ -33,7 +34,7 @@ public class FitScrollView : MonoBehaviour
         float height = Screen.height;
         if (width / height < 3 / 5f)
         {
-            float ratio = 800 / (height / width) / 480;
+            float ratio = DConsts.STANDARD_SCREEN_HEIGHT / (height / width) / DConsts.STANDARD_SCREEN_WIDTH;
             return ratio;
         }
         return 1;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Doodle;
 
 public class FitWeight_ : MonoBehaviour
 {
@@ -16,8 +17,8 @@ public class FitWeight_ : MonoBehaviour
         // width of 600.
         if (width / height > 3 / 5f)
         {
-            float ratio = 800 / (height / width) / 480;
-            uiWidget.width = (int)(480 * ratio);
+            float ratio = DConsts.STANDARD_SCREEN_HEIGHT / (height / width) / DConsts.STANDARD_SCREEN_WIDTH;
+            uiWidget.width = (int)(DConsts.STANDARD_SCREEN_WIDTH * ratio);
         }
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Doodle;
 
 public class FitWidgetfff : MonoBehaviour
 {
@@ -11,7 +12,7 @@ public class FitWidgetfff : MonoBehaviour
             mUIWidget = GetComponent<UIWidget>();
         }
 
-        float ratio_X = (Screen.width / (480 * 1f / 800 * Screen.height));
+        float ratio_X = (Screen.width / (DConsts.STANDARD_SCREEN_WIDTH / DConsts.STANDARD_SCREEN_HEIGHT * Screen.height));
         // Only widens: on screens narrower than 480:800 the width is left as authored.
         if (ratio_X < 1)
         {
