@@ -5,7 +5,7 @@ public class DoodlePref {
 	/// <summary>
 	/// One day in DateTime ticks: 24 * 60 * 60 * 10,000,000 = 864,000,000,000.
 	/// </summary>
-	public const long DAY = TimeSpan.TicksPerDay;
+	public const long DAY = 864000000000L;
 
 	private static DoodlePref _instance;
 
@@ -40,7 +40,7 @@ public class DoodlePref {
 	/// negative once the sale has ended.
 	/// </summary>
 	public long GetTimeOnSaleLeft () {
-		long ticksLeft =  (timeOnSale - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond;
+		long ticksLeft =  (timeOnSale - DateTime.Now.Ticks) / 10000000;
 		return ticksLeft;
 	}
 
