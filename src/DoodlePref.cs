@@ -10,7 +10,7 @@ public class DoodlePref {
 	private static DoodlePref _instance;
 
 	private int userCoins;
-	private bool initialized;
+	private bool initiliazed;
 
 	/// <summary>
 	/// Lazily creates the single instance and loads stored values on first access.
@@ -45,11 +45,11 @@ public class DoodlePref {
 	}
 
 	public void init() {
-		if (initialized) {
+		if (initiliazed) {
 			return;
 		}
 
-		initialized = true;
+		initiliazed = true;
 
 		// The flag defaults to 1, so a missing key counts as the first launch.
 		isFirstOpen = (PlayerPrefs.GetInt ("firstOpen", 1) == 1);
@@ -77,14 +77,14 @@ public class DoodlePref {
 	}
 
 	public int GetOnSaleBuyCount () {
-		if (!initialized) {
+		if (!initiliazed) {
 			init ();
 		}
 		return OnSaleBuyCount;
 	}
 
 	public void SetOnSaleBuyCount (int count) {
-		if (!initialized) {
+		if (!initiliazed) {
 			init ();
 		}
 		OnSaleBuyCount = count;
@@ -95,7 +95,7 @@ public class DoodlePref {
 	/// Negative amounts subtract; no bound is applied, so the total can go below zero.
 	/// </summary>
 	public void AddCoins (int coins) {
-		if (!initialized) {
+		if (!initiliazed) {
 			init ();
 		}
 
@@ -104,7 +104,7 @@ public class DoodlePref {
 	}
 
 	public int GetUserCoins() {
-		if (!initialized) {
+		if (!initiliazed) {
 			init ();
 		}
 
@@ -112,7 +112,7 @@ public class DoodlePref {
 	}
 
 	public void SaveCoins() {
-		if (!initialized) {
+		if (!initiliazed) {
 			init ();
 		}
 
