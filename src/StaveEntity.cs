@@ -63,7 +63,7 @@ public class StaveEntity : MonoBehaviour {
 			return m;
 		}
 
-		if(Mathf.Abs(num-array[foreResult]) < Mathf.Abs(num-array[nextResult]) ) {
+		if(beDistance < bfDistance) {
 			return foreResult;
 		}else{
 			return nextResult;
